@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class TestUI : MonoBehaviour
+{
+	private InputField input;
+	private InputField.SubmitEvent se;
+
+	public Text output;
+
+	void Start()
+	{
+		input = this.gameObject.GetComponent<InputField>();
+		se = new InputField.SubmitEvent();
+		se.AddListener(ReplaceText);
+		input.onEndEdit = se;
+	}
+
+	public void ReplaceText(string args)
+	{
+		string str = output.text.ToString();
+		string replaceText = str + "\n" + args;
+
+		output.text = replaceText;
+		input.text = string.Empty;
+		input.ActivateInputField();
+	}
+}
