@@ -613,7 +613,7 @@ public class ComboCheck : MonoBehaviour {
 					if(showDebugLogForComboStatus) {
 						print ("[ COMBO CHECK - Straight Flush ] --> All suits matched. ([" + k[0] + " = " + k[m] + "] at index " + m + ")" );
 					}
-					isCheckedComboByValue = true;
+					isCheckedComboByValue = (m == 0 || isCheckedComboByValue);
 					p++;
 				}
 			} else {
@@ -802,8 +802,8 @@ public class ComboCheck : MonoBehaviour {
 				cardForStraightCheck[playerIndex].RemoveAt(lastElement);
 				cardOrder.RemoveAt (lastElement);
 				suit.RemoveAt (lastElement);
-				deductionSumFromStraight [playerIndex].RemoveAt (lastElement);
-				if (cardDatabase1 [playerIndex].ToArray ().Length > 0 && cardForStraightCheck [playerIndex].ToArray ().Length > cardDatabase1 [playerIndex].ToArray ().Length) {
+				deductionSumFromStraight [playerIndex].RemoveAt (deductionSumFromStraight [playerIndex].Count - 1);
+				if (cardDatabase1 [playerIndex].ToArray ().Length > 0) {
 					if (cardDatabase1 [playerIndex].ToArray ().Length == 1) {
 						cardDatabase1 [playerIndex].RemoveAt (0);
 					} else {
@@ -851,7 +851,7 @@ public class ComboCheck : MonoBehaviour {
 			CardPosition[] cp = g.GetComponents<CardPosition> ();
 
 			if (!cp [0].isMelded) {
-				deck.DeductCardCount (); // DECK
+				if (!cp [0].isDumped) deck.DeductCardCount (); // DECK
 				if (cp [0].isDumped) {
 					cp [0].ResizeDumpCard ();
 				}
@@ -870,6 +870,14 @@ public class ComboCheck : MonoBehaviour {
 			CardPosition[] cp = g.GetComponents<CardPosition> ();
 			g.name = cp [0].getSuit () + " of " + cp [0].getCardNumber () + " (" + (cp [0].getPlayerIndex () + 1) + "'s STRATEGY MELDED CARD)";
 		}
+		// A meld made from the discard takes a row of its own
+		if (setWithDumpCard) {
+			maxY [ComboDetector.GetPlayerIndex ()] += 0.55f;
+			CardPlacement cp2 = new CardPlacement ();
+			cp2.y = maxY [ComboDetector.GetPlayerIndex ()];
+			cardPos [ComboDetector.GetPlayerIndex ()].Add (cp2);
+			group [ComboDetector.GetPlayerIndex ()]++;
+		}
 		for (int i = 0; i < cardsInTable [Player.GetCurrentPlayer ()].Count; i++) {
 			cardsInTable [Player.GetCurrentPlayer ()].RemoveAt (i);
 			suit.RemoveAt (i);
@@ -878,7 +886,7 @@ public class ComboCheck : MonoBehaviour {
 		}
 		for(int i = 0; i < cardsInHand [Player.GetCurrentPlayer ()].Count; i++) {
 			hand.RemoveCard (Player.GetCurrentPlayer (), cardsInHand [Player.GetCurrentPlayer ()][i]);
-			cardsInHand [Player.GetCurrentPlayer ()].RemoveAt (i);
+			cardsInHand [Player.GetCurrentPlayer ()].RemoveAt (i--);
 		}
 		cardsInTable [Player.GetCurrentPlayer ()].Clear ();
 		cardsInHand [Player.GetCurrentPlayer ()].Clear ();
@@ -1167,5 +1175,9 @@ public class ComboCheck : MonoBehaviour {
 	public bool IsCardDraw ()
 	{
 		return isCardDraw;
+	}
+	public int GetGroupNumber (int playerIndex)
+	{
+		return group [playerIndex];
 	}
 }

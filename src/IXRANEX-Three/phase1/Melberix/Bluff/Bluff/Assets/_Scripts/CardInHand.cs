@@ -195,7 +195,7 @@ public class CardInHand : MonoBehaviour {
     // remove card game object
     public void RemoveCard (int playerIndex, GameObject card)
     {
-        this.card[playerIndex].Remove(card);
+        if (!this.card[playerIndex].Remove(card)) return;
         this.cardsRemaining[playerIndex]--;
     }
 

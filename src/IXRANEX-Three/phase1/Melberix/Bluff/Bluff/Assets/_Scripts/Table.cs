@@ -1,5 +1,6 @@
 using UnityEngine;
 
+namespace Table {
 public class Table : MonoBehaviour
 {
     // variables
@@ -18,6 +19,7 @@ public class Table : MonoBehaviour
         pos[1].position = new Vector3(cam.position.x + 2, cam.position.y + 3, 2.187744F);
         pos[2].position = new Vector3(cam.position.x - 3, cam.position.y - 1, 2.187744F);
     }
+}
 
     // Card placement
     public class CardPlacement

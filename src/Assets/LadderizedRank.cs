@@ -1,0 +1,69 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+public partial class Results
+{
+	#region [GH-12] Ladderized Rank.
+	// Ranks the players by points before CONTINUE and by money after it; pays the round's winner once
+	private void LadderizedRank()
+	{
+		int[] points = new int[CardSettings.getNumberOfPlayer()];
+		for(int i = 0; i < points.Length; i++) {
+			points[i] = hand.GetTotalScore(i);
+		}
+		int lowest = points.Min();
+		int winner = System.Array.IndexOf(points, lowest);
+
+		// Where DRAW was called, a player who ties the caller's points beats the caller
+		if(CardSettings.IsDraw() && CardSettings.IsCurrentDrawer(winner)) {
+			for(int i = 0; i < points.Length; i++) {
+				if(i != winner && points[i] == lowest) {
+					winner = i;
+					break;
+				}
+			}
+		}
+
+		if(!doneComputing) {
+			CardSettings.raisePlayerBet(winner);
+			for(int i = 0; i < points.Length; i++) {
+				if(CardSettings.IsCurrentDrawer(i)) {
+					CardSettings.CancelDrawer(i);
+				}
+				if(!CardSettings.isThereMoneyLeft(i)) {
+					noMoney++;
+				}
+			}
+			print("[ RESULTS ] --> Player " + (winner + 1) + " wins the round.");
+			doneComputing = true;
+		}
+
+		List<ScoreModel> scores = new List<ScoreModel>();
+		for(int i = 0; i < points.Length; i++) {
+			ScoreModel score = new ScoreModel();
+			score.player = "Player " + (i + 1);
+			score.points = points[i].ToString();
+			score.money = CardSettings.getPlayerMoney(i).ToString();
+			score.win = i == winner;
+			score.tie = points[i] == lowest && points.Count(p => p == lowest) > 1;
+			scores.Add(score);
+		}
+
+		AlphaNumericSort.SetStringList(scores);
+		IEnumerable<ScoreModel> ranking;
+		if(buttonLabel.Equals("CONTINUE")) {
+			ranking = AlphaNumericSort.GetStringList().OrderBy(orderByPoints);
+		} else {
+			ranking = AlphaNumericSort.GetStringList().OrderByDescending(orderByMoney);
+		}
+
+		int rank = 1;
+		foreach(ScoreModel score in ranking) {
+			text.text += rank + ". " + score.player + "   " + int.Parse(score.points) + " pt(s)   ₱" + int.Parse(score.money)
+				+ (score.win ? "   WINNER" : "") + (score.tie ? "   TIE" : "") + "\n";
+			rank++;
+		}
+	}
+	#endregion
+}
