@@ -684,7 +684,7 @@ public class ComboCheck : MonoBehaviour {
 		CardModel cm = new CardModel ();
 		int lastElement = cardOrder.ToArray ().Length - 1;
 		int faceCard = 0;
-		foreach (GameObject g in cardsInTable[Player.GetCurrentPlayer()]) {
+		foreach (GameObject g in cardForMatchCheck[playerIndex]) {
 			CardPosition[] cp1 = g.GetComponents<CardPosition> ();
 			if(cp[0].getCardNumber() == 10) {
 				if(cp[0].cardType.Contains("King")){
@@ -702,9 +702,9 @@ public class ComboCheck : MonoBehaviour {
 		}
 		if(countK > 1 && cardOrder.Any()) {
 			// *** COMPUTE IF THERE ARE 3-6 CARDS
-			if(countK >= 3 && numberMatched < 4) {
+			if(countK >= 3) {
 				int u = countK;
-				if(cardOrder[lastElement] != cp[0].getCardNumber() && countK == 3) {
+				if(cardOrder[lastElement] != faceCard && countK == 3) {
 					for(int d = 0; d < u-1; d++) {
 						cardOrder.RemoveAt(0);
 						suit.RemoveAt(0);
@@ -712,11 +712,12 @@ public class ComboCheck : MonoBehaviour {
 						countK--;
 						numberMatched = 0;
 					}
-				} else if(cardOrder[lastElement] != cp[0].getCardNumber() && countK >= 4) {
+				} else if(cardOrder[lastElement] != faceCard && countK >= 4) {
 					numberMatched = 1;
 					for(int d = 0; d < u-1; d++) {
 						if(d < cardOrder.ToArray().Length) {
-							deductionSumFromKind [playerIndex].Add (cardOrder [d]);
+							deductionSumFromKind [playerIndex].Add (System.Math.Min (cardOrder [d], 10));
+							cm = new CardModel ();
 							cm.number = cardOrder [d];
 							cm.suit = suit [d];
 							cardDatabase2 [playerIndex].Add (cm);
@@ -729,11 +730,12 @@ public class ComboCheck : MonoBehaviour {
 						cardForMatchCheck[playerIndex].RemoveAt(0);
 						countK--;
 					}
-				} else if(countK >= 4) {
+				} else if(countK > 4) {
 					numberMatched = 1;
 					for(int d = 0; d < u; d++) {
 						if(d < cardOrder.ToArray().Length) {
-							deductionSumFromKind [playerIndex].Add (cardOrder [d]);
+							deductionSumFromKind [playerIndex].Add (System.Math.Min (cardOrder [d], 10));
+							cm = new CardModel ();
 							cm.number = cardOrder [d];
 							cm.suit = suit [d];
 							cardDatabase2 [playerIndex].Add (cm);
@@ -749,7 +751,7 @@ public class ComboCheck : MonoBehaviour {
 			} else {
 				// EXECUTE LOSING CHECK
 				// IF THE SECOND CARD IS NOT THE SAME AS THE FIRST, RESET!
-				if(cardOrder[lastElement] != cp[0].getCardNumber()) {
+				if(cardOrder[lastElement] != faceCard) {
 					numberMatched = 0;
 					int u = cardForMatchCheck [playerIndex].ToArray ().Length - 1;
 					for (int d = 0; d < u; d++) {
@@ -797,7 +799,7 @@ public class ComboCheck : MonoBehaviour {
 		}
 		if(countS > 1 && suit.Any()) {
 			// COMPUTE IF THERE ARE 3-6 CARDS
-			if(countS < 3 && suit[lastElement] != cp[0].getSuit()) {
+			if(countS < 3 && (suit[lastElement] != cp[0].getSuit() || cardOrder[lastElement] != faceCard - 1)) {
 				print ("[ COMBO CHECK ] --> Suit mismatched within first 3 cards per batch! Undo previous move.");
 				cardForStraightCheck[playerIndex].RemoveAt(lastElement);
 				cardOrder.RemoveAt (lastElement);
@@ -817,13 +819,14 @@ public class ComboCheck : MonoBehaviour {
 		} else {
 			print ("[ COMBO CHECK ] --> Temp list is empty yet. (" + suit.Any () + ")");
 		}
-		cardOrder.Add(cp[0].getCardNumber());
+		cardOrder.Add(faceCard);
 		suit.Add(cp[0].getSuit());
 		// COMPUTE IF THERE ARE 3-6 CARDS
 		if(countS >= 3) {
 			print ("[ COMBO CHECK ] --> Temp list is set. (" + suit.Any () + ")");
 			checkStraight (playerIndex); 
-		} else {
+		}
+		if(countS < 3) {
 			deductionSumFromStraight [playerIndex].Add (cp [0].getCardNumber ());
 			cm.number = faceCard;
 			cm.suit = cp [0].getSuit ();
@@ -1075,6 +1078,7 @@ public class ComboCheck : MonoBehaviour {
 						print ("[ COMBO CHECK - Straight Flush ] --> Combo valid in hand. INDEX " + o + " - " + isCheckedComboValid);
 					}
 				} else {
+					isCheckedComboValid = false;
 					if(showDebugLogForComboStatus) {
 						print ("[ COMBO CHECK - Straight Flush ] --> Combo invalid in hand. INDEX " + o + " - " + isCheckedComboValid);
 					}
@@ -1083,19 +1087,19 @@ public class ComboCheck : MonoBehaviour {
 		}
 		if(isCheckedComboValid==true && isCheckedComboByValue == true && r>=3) {
 			print ("[ COMBO CHECK - Straight Flush ] --> Combo complete.");
-			deductionSumFromStraight [playerIndex].Add (faceCard);
+			deductionSumFromStraight [playerIndex].Add (cardValue);
 			CardModel cm = new CardModel ();
 			cm.number = faceCard;
 			cm.suit = placeholder;
 			cardDatabase1 [playerIndex].Add (cm);
 		} else {
 			print ("[ COMBO CHECK - Straight Flush ] --> Combo incomplete.");
-			countS = 0;
+			countS = 1;
 			int u = cardForStraightCheck [playerIndex].ToArray ().Length - 1;
-			if (r == 3) {
-				int s = cardDatabase1 [playerIndex].ToArray ().Length;
+			if (u == 2) {
+				int s = 2;
 				for(int d = 0; d < s; d++) {
-					deductionSumFromStraight [playerIndex].RemoveAt (0);
+					deductionSumFromStraight [playerIndex].RemoveAt (deductionSumFromStraight [playerIndex].Count - 1);
 					if (cardDatabase1 [playerIndex].ToArray ().Length == 2) {
 						cardDatabase1 [playerIndex].RemoveAt (1);
 					} else {
@@ -1108,11 +1112,17 @@ public class ComboCheck : MonoBehaviour {
 				cardOrder.RemoveAt (0);
 				suit.RemoveAt (0);
 			}
+			cardOrder [0] = faceCard;
 		}
 	}
 
 	public void ResetComboCheckInHand (int playerIndex)
 	{
+		// An unfinished batch of one suit was no run
+		for (int i = 0; i < countS && countS < 3; i++) {
+			deductionSumFromStraight [playerIndex].RemoveAt (deductionSumFromStraight [playerIndex].Count - 1);
+			cardDatabase1 [playerIndex].RemoveAt (cardDatabase1 [playerIndex].Count - 1);
+		}
 		countS = 0;
 		countK = 0;
 		numberMatched = 0;
@@ -1148,7 +1158,8 @@ public class ComboCheck : MonoBehaviour {
 		CardModel cm = new CardModel ();
 		if(countK >= 3) {
 			for(int a = 0; a < countK; a++) {
-				deductionSumFromKind [playerIndex].Add (cardOrder [a]);
+				deductionSumFromKind [playerIndex].Add (System.Math.Min (cardOrder [a], 10));
+				cm = new CardModel ();
 				cm.number = cardOrder [a];
 				cm.suit = suit [a];
 				cardDatabase2 [playerIndex].Add (cm);

@@ -329,7 +329,7 @@ public class CardInHand : MonoBehaviour {
             check.ComputeStraightFlushInHand(playerIndex, c);
             print("For straight flush: " + c.name);
 
-            c.name = (cp[0].getCardNumber() + " of " + cp[0].getSuit() + " (" + playerIndex + ") ");
+            c.name = (Regex.Match(c.name, "[0-9]+").Value + " of " + cp[0].getSuit() + " (" + playerIndex + ") ");
             g1.Add(c);
 
 
@@ -370,7 +370,7 @@ public class CardInHand : MonoBehaviour {
                 if (cmk.suit == cmst.suit && cmk.number == cmst.number)
                 {
                     counter++;
-                    totalDeduction[playerIndex] -= cmst.number;
+                    totalDeduction[playerIndex] -= Math.Min(cmst.number, 10);
                     print("Duplication found: " + counter + "\nCard: " + cmst.suit + " " + cmst.number);
                 }
                 else
