@@ -5,6 +5,8 @@ using System.Linq;
 public partial class Results
 {
 	#region [GH-12] Ladderized Rank.
+	private int winner;
+
 	// Ranks the players by points before CONTINUE and by money after it; pays the round's winner once
 	private void LadderizedRank()
 	{
@@ -13,19 +15,18 @@ public partial class Results
 			points[i] = hand.GetTotalScore(i);
 		}
 		int lowest = points.Min();
-		int winner = System.Array.IndexOf(points, lowest);
-
-		// Where DRAW was called, a player who ties the caller's points beats the caller
-		if(CardSettings.IsDraw() && CardSettings.IsCurrentDrawer(winner)) {
-			for(int i = 0; i < points.Length; i++) {
-				if(i != winner && points[i] == lowest) {
-					winner = i;
-					break;
-				}
-			}
-		}
 
 		if(!doneComputing) {
+			winner = System.Array.IndexOf(points, lowest);
+			// Where DRAW was called, a player who ties the caller's points beats the caller
+			if(CardSettings.IsDraw() && CardSettings.IsCurrentDrawer(winner)) {
+				for(int i = 0; i < points.Length; i++) {
+					if(i != winner && points[i] == lowest) {
+						winner = i;
+						break;
+					}
+				}
+			}
 			CardSettings.raisePlayerBet(winner);
 			for(int i = 0; i < points.Length; i++) {
 				if(CardSettings.IsCurrentDrawer(i)) {
