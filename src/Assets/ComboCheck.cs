@@ -441,7 +441,7 @@ public class ComboCheck : MonoBehaviour {
 		if (!cp [0].isMelded) {
 			taken [Player.GetNextPlayer()]--;
 		}
-		cardOrder.RemoveAt (cardOrder.Count - 1);
+		if (cardOrder.Count > cardsInTable [Player.GetCurrentPlayer()].Count) cardOrder.RemoveAt (cardOrder.Count - 1);
 		suit.Remove (cp [0].getSuit ());
 		print ("All cards chosen by Player after removing 1 card:" + (Player.GetCurrentPlayer() + 1));
 		// ---START GROUPING---
