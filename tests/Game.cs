@@ -91,6 +91,16 @@ public class Game
         return game;
     }
 
+    // After FirstMeld, player 2 takes player 1's Hearts 8 with Clubs 8 and Diamonds 8 (DUMP MELD).
+    public static Game DumpMeld()
+    {
+        Game game = FirstMeld("Hearts of 8 (0)");
+        game.Run("click ENABLE STRATEGY");
+        game.Touch("Hearts of 8", "Clubs of 8 (1)", "Diamonds of 8 (1)");
+        game.Run("click DUMP MELD");
+        return game;
+    }
+
     // A card as the deck makes it, out of the scene.
     public static GameObject Card(string suit, int number)
     {

@@ -206,10 +206,7 @@ public class JobTests
     [Fact]
     public void DumpMeldTakesThePreviousPlayersDiscard()
     {
-        Game game = Game.FirstMeld("Hearts of 8 (0)");
-        game.Run("click ENABLE STRATEGY");
-        game.Touch("Hearts of 8", "Clubs of 8 (1)", "Diamonds of 8 (1)");
-        game.Run("click DUMP MELD");
+        Game game = Game.DumpMeld();
         Assert.Equal(new[] { 8, 8, 8 }, game.Meld(1).Select(c => c.getCardNumber()));
         Assert.Equal(10, game.Hand(1).Count);
         Assert.DoesNotContain("discard pile", game.screen);

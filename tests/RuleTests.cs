@@ -146,10 +146,7 @@ public class RuleTests
     [Fact]
     public void DetectorReadsOnlyTheTouchedMeldRow()
     {
-        Game game = Game.FirstMeld("Hearts of 8 (0)");
-        game.Run("click ENABLE STRATEGY");
-        game.Touch("Hearts of 8", "Clubs of 8 (1)", "Diamonds of 8 (1)");
-        game.Run("click DUMP MELD");
+        Game game = Game.DumpMeld();
         game.Run("touch Spades of 7 (1)");
         game.Run("click DUMP");
 
