@@ -47,6 +47,9 @@ public class Host
 
     private static IEnumerable<T> Find<T>() { return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.GetComponents<T>()); }
 
+    // The buttons on the screen: those drawn by OnGUI in the last frame, then the active UI buttons.
+    private static List<string> Buttons() { return Engine.buttons.Concat(Find<Button>().Select(b => b.name)).ToList(); }
+
     // The one name that is the text, or else that holds it.
     private static T Pick<T>(IEnumerable<T> items, Func<T, string> name, string text, out string error)
     {
@@ -59,7 +62,7 @@ public class Host
     private string Click(string label)
     {
         string error;
-        string button = Pick(Engine.buttons.Concat(Find<Button>().Select(b => b.name)), b => b, label, out error);
+        string button = Pick(Buttons(), b => b, label, out error);
         if (error != null) return error;
         Button uiButton = Find<Button>().FirstOrDefault(b => b.name == button);
         if (uiButton != null) uiButton.onClick.Invoke();
@@ -111,7 +114,7 @@ public class Host
             if (!string.IsNullOrWhiteSpace(text)) screen.Append(text.Trim('\n') + "\n");
         }
         foreach (InputField field in Find<InputField>()) screen.Append(field.name + ": [" + field.text + "]" + (field.isFocused ? " (focused)" : string.Empty) + "\n");
-        List<string> buttons = Engine.buttons.Concat(Find<Button>().Select(b => b.name)).ToList();
+        List<string> buttons = Buttons();
         if (buttons.Count > 0) screen.Append("buttons: " + string.Join(" ", buttons.Select(b => "[" + b + "]")) + "\n");
 
         CardInHand hand = Find<CardInHand>().FirstOrDefault();

@@ -40,6 +40,7 @@ public partial class Results
 			doneComputing = true;
 		}
 
+		bool shared = points.Count(p => p == lowest) > 1;
 		List<ScoreModel> scores = new List<ScoreModel>();
 		for(int i = 0; i < points.Length; i++) {
 			ScoreModel score = new ScoreModel();
@@ -47,7 +48,7 @@ public partial class Results
 			score.points = points[i].ToString();
 			score.money = CardSettings.getPlayerMoney(i).ToString();
 			score.win = i == winner;
-			score.tie = points[i] == lowest && points.Count(p => p == lowest) > 1;
+			score.tie = shared && points[i] == lowest;
 			scores.Add(score);
 		}
 
