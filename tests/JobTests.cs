@@ -263,7 +263,7 @@ public class JobTests
         game.Run("click SEE ALL CARDS P2");
         Assert.Contains("All of player 2's cards: \nClubs of 1 (1)\nClubs of 8 (1)\nDiamonds of 3 (1)\nDiamonds of 8 (1)\nDiamonds of 12 (1)\nHearts of 2 (1)", game.screen);
         game.Run("click CLOSE");
-        Assert.Contains("Total Value: " + game.Hand(0).Sum(c => c.GetComponent<CardPosition>().getCardNumber()), game.screen);
+        Assert.Contains("Prev: 2\nNext: 1\nTotal Value: " + game.Hand(0).Sum(c => c.GetComponent<CardPosition>().getCardNumber()), game.screen);
     }
 
     [Fact]

@@ -90,13 +90,13 @@ public class Player : MonoBehaviour
     public static int GetPrevPlayer()
     {
         if (player - 1 > -1) return player - 1;
-        return 0;
+        return 2;
     }
 
     public static int GetPrevPlayer(int playerIndex)
     {
         if (playerIndex - 1 > -1) return playerIndex - 1;
-        return 0;
+        return 2;
     }
 
     public static int GetNextPlayer()
