@@ -120,7 +120,6 @@ public static class Scenes
         controller.status = Add<GUIText>("Touch Status");
         controller.cardInHand = hand;
         controller.meldPosition = table.pos;
-        controller.touchOnly = false;
         controller.comboDetector = detector.gameObject;
         controller.check = check;
         controller.showDebugGui = true;

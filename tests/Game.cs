@@ -63,10 +63,11 @@ public class Game
 
     public void Touch(params string[] cards) { foreach (string card in cards) Run("touch " + card); }
 
-    // The current player draws, then dumps the first card of the hand.
+    // The current player draws, lets the card land, then dumps the first card of the hand.
     public void DrawAndDump()
     {
         Run("click DECK PILE");
+        Run("wait 1.5");
         Run("touch " + Hand(Current)[0].name);
         Run("click DUMP");
     }

@@ -56,6 +56,7 @@ public class JobTests
         Assert.Contains("No. of rounds: 3\nStarting Money: 400\nAnte: 7", log.ToString().Replace("\r", ""));
 
         game.Run("click START GAME");
+        Assert.Equal(7, CardSettings.getAnte());
         game.Run("click QUIT GAME");
         Assert.Equal("Main Menu", Engine.scene);
         game.Run("click PLAY");
@@ -75,6 +76,13 @@ public class JobTests
         Game game = Game.Menu();
         Assert.True(BannerClient.IsShowing);
         Assert.Contains("[ banner ad ]", game.screen);
+
+        StringWriter log = new StringWriter();
+        System.Console.SetError(log);
+        game.Run("type rounds 2");
+        game.Run("type startingMoney 500");
+        game.Run("click START GAME");
+        Assert.Contains("[ BANNER CLIENT ] --> Banner destroyed.", log.ToString());
     }
 
     [Fact]
@@ -101,9 +109,13 @@ public class JobTests
         Assert.Equal(1, dealt());
         game.Run("wait 0.125");
         Assert.Equal(2, dealt());
+        CardPosition second = CardDeck.yourCard.GetComponent<CardPosition>();
         Assert.Equal(distribute.GetPlayerPosition(Game.Current).position.y + 3, Camera.main.transform.position.y);
+        game.Run("wait 0.5");
+        Assert.True(-4 < second.transform.position.y && second.transform.position.y < second.endY);
 
         game.Run("wait 111");
+        Assert.Equal((second.endX, second.endY), (second.transform.position.x, second.transform.position.y));
         Assert.True(CardDistribute.IsDone());
         Assert.Equal(15, CardDeck.cardsRemaining());
         Assert.Equal(13, hand.GetNumberOfCardsInHand(Game.Current));
@@ -123,7 +135,7 @@ public class JobTests
         Assert.Equal(5, CardSettings.getAmountRaised(1));
         Assert.False(game.Shows("DECK PILE"));
         game.Run("click DONE");
-        Assert.All(new[] { 0, 1, 2 }, i => Assert.Equal(495, CardSettings.getPlayerMoney(i)));
+        Assert.All(new[] { 0, 1, 2 }, i => Assert.Equal(491, CardSettings.getPlayerMoney(i)));
         Assert.True(game.Shows("DECK PILE"));
     }
 

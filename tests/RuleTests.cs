@@ -20,18 +20,18 @@ public class RuleTests
             return Enumerable.Range(0, 3).Select(CardSettings.getPlayerMoney).ToArray();
         }
         Assert.Equal(new[] { 114, 100, 100 }, Pay(0, 0));
-        Assert.Equal(new[] { 226, 100, 100 }, Pay(1, 0));
+        Assert.Equal(new[] { 206, 100, 100 }, Pay(1, 0));
         Assert.Equal(new[] { 186, 100, 100 }, Pay(2, 0));
         Assert.Equal(new[] { 100, 104, 100 }, Pay(3, 1));
 
         CardSettings.setPlayerBet(100, 2);
         CardSettings.changePlayerBet(0, 60, true);
         CardSettings.changePlayerBet(0, 60, true);
-        Assert.Equal((122, 2), (CardSettings.getAmountRaised(0), CardSettings.getPlayerMoney(0)));
+        Assert.Equal((102, 0), (CardSettings.getAmountRaised(0), CardSettings.getPlayerMoney(0)));
         CardSettings.changePlayerBet(0, 60, true);
-        Assert.Equal(122, CardSettings.getAmountRaised(0));
+        Assert.Equal(102, CardSettings.getAmountRaised(0));
         CardSettings.changePlayerBet(0, 150, false);
-        Assert.Equal(2, CardSettings.getAmountRaised(0));
+        Assert.Equal((2, 100), (CardSettings.getAmountRaised(0), CardSettings.getPlayerMoney(0)));
         CardSettings.updateMinimumBet(500);
         CardSettings.deductPlayerBet(1);
         Assert.Equal(0, CardSettings.getPlayerMoney(1));

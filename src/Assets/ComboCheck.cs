@@ -597,7 +597,7 @@ public class ComboCheck : MonoBehaviour {
 			}
 		}
 		for(int m = 0; m < k.Length; m++) {	
-			if(k[m] != string.Empty || k[m] != null) {
+			if(k[m] != string.Empty && k[m] != null) {
 				if(m > 0 && k[m] != k[0] ) {
 					if(m != k.Length && p < 300) {
 						if(showDebugLogForComboStatus) {
@@ -1028,7 +1028,7 @@ public class ComboCheck : MonoBehaviour {
 			print("[ FACE CARD UPDATE ] \nBefore: " + cardPos [0].cardType + " " + cardValue + " | After: " + cardPos [0].cardType + " " + cardOrder[c-1]);
 		}
 		for(int a = 0; a < k.Length; a++) {	
-			if(k[a] != string.Empty || k[a] != null) {
+			if(k[a] != string.Empty && k[a] != null) {
 				if(a > 0 && k[a] != k[0] ) {
 					if(a != k.Length && m < 300) {
 						print ("[ COMBO CHECK - Straight Flush ] --> All suits mismatched in hand. ([" + k[0] + " = " + k[a] + "] at index " + a + ")" );
@@ -1040,7 +1040,7 @@ public class ComboCheck : MonoBehaviour {
 					}
 				} else {
 					print ("[ COMBO CHECK - Straight Flush ] --> All suits matched in hand. ([" + k[0] + " = " + k[a] + "] at index " + a + ")" );
-					isCheckedComboByValue = true;
+					isCheckedComboByValue = (a == 0 || isCheckedComboByValue);
 					m++;
 				}
 			} else {

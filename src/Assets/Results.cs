@@ -113,7 +113,7 @@ public partial class Results : MonoBehaviour
 						Application.LoadLevel("Main Menu");
 					} else {
 						// Deduct the player's betted money
-						for (int i = 0; i < 3; i++) {
+						for (int i = 0; i < CardSettings.getNumberOfPlayer(); i++) {
 							CardSettings.deductPlayerBet(i);
 						}
 						CardSettings.NextRound();

@@ -31,6 +31,10 @@ namespace GoogleMobileAds.Common
             Debug.Log("[ BANNER CLIENT ] --> Banner hidden.");
         }
 
-        public void DestroyBannerView() { HideBannerView(); }
+        public void DestroyBannerView()
+        {
+            IsShowing = false;
+            Debug.Log("[ BANNER CLIENT ] --> Banner destroyed.");
+        }
     }
 }

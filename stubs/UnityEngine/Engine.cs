@@ -21,9 +21,10 @@ namespace UnityEngine
         public static readonly List<string> buttons = new List<string>();
         internal static readonly List<string> presses = new List<string>();
 
-        // Ends the scene and has the host build the named one; static state carries over, as in Unity.
+        // Ends the scene (OnDestroy on its started scripts) and has the host build the named one; static state carries over, as in Unity.
         public static void Load(string name)
         {
+            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.started)) Send(behaviour, "OnDestroy");
             objects.Clear();
             Physics.Reset();
             scene = name;

@@ -28,7 +28,7 @@ public class AlphaNumericSort : MonoBehaviour
             Match match = Regex.Match(data1[i].name, @"(\d+)");
             if (!match.Success) continue;
             string padded = match.ToString().PadLeft(5, '0');
-            data1[i].name = data1[i].name.Replace(match.ToString(), padded);
+            data1[i].name = data1[i].name.Remove(match.Index, match.Length).Insert(match.Index, padded);
         }
 
         // For debugging in Play Mode
@@ -48,13 +48,13 @@ public class AlphaNumericSort : MonoBehaviour
             Match match = Regex.Match(data2[i].points, @"(\d+)");
             if (match.Success) {
                 string padded = match.ToString().PadLeft(5, '0');
-                data2[i].points = data2[i].points.Replace(match.ToString(), padded);
+                data2[i].points = data2[i].points.Remove(match.Index, match.Length).Insert(match.Index, padded);
             }
 
             Match match2 = Regex.Match(data2[i].money, @"(\d+)");
             if (match2.Success) {
                 string padded2 = match2.ToString().PadLeft(5, '0');
-                data2[i].money = data2[i].money.Replace(match2.ToString(), padded2);
+                data2[i].money = data2[i].money.Remove(match2.Index, match2.Length).Insert(match2.Index, padded2);
             }
         }
 

@@ -50,7 +50,7 @@ public class CardDeck : MonoBehaviour
         }
         else
         {
-            while (cards[index] != null)
+            while (cards[index] == null)
             {
                 if (index < (cards.Length - 1)) index++;
                 else index = 0;
@@ -123,7 +123,7 @@ public class CardDeck : MonoBehaviour
         }
         else
         {
-            while (cards[index] != null)
+            while (cards[testFlush[playerIndex]] == null)
             {
                 if (testFlush[playerIndex] < 10)
                 {

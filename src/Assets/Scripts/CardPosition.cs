@@ -134,7 +134,7 @@ public class CardPosition : MonoBehaviour
         if (!disableMovement)
         {
 
-            if(transform.position.y > endY)
+            if(transform.position.y < endY)
             {
                 y += drawSpeed;
                 transform.position = new Vector3(x, y, transform.position.z);

@@ -60,7 +60,7 @@ public class CardSettings : MonoBehaviour
             case 1:
                 if (prevPlayer == -1) prevPlayer = 2;
                 if (nextPlayer == 3) nextPlayer = 0;
-                currentMoney[playerIndex] = (currentMoney[playerIndex] + ((2 * totalCardValue[prevPlayer]) + (2 * totalCardValue[prevPlayer])) + Ante);
+                currentMoney[playerIndex] = (currentMoney[playerIndex] + ((2 * totalCardValue[prevPlayer]) + (2 * totalCardValue[nextPlayer])) + Ante);
                 break;
             case 2:
                 if (prevPlayer == -1) prevPlayer = 2;
@@ -90,7 +90,7 @@ public class CardSettings : MonoBehaviour
                 text = "INSTA-WIN MATCH";
                 if (prevPlayer == -1) prevPlayer = 2;
                 if (nextPlayer == 3) nextPlayer = 0;
-                actualReward = (currentMoney[playerIndex] + ((2 * totalCardValue[prevPlayer]) + (2 * totalCardValue[prevPlayer])) + Ante);
+                actualReward = (currentMoney[playerIndex] + ((2 * totalCardValue[prevPlayer]) + (2 * totalCardValue[nextPlayer])) + Ante);
                 break;
             case 2:
                 text = "DRAW MATCH";
@@ -124,7 +124,7 @@ public class CardSettings : MonoBehaviour
             {
                 amount[playerIndex] += amt;
                 currentMoney[playerIndex] -= amt;
-                if (currentMoney[playerIndex] < 0) currentMoney[playerIndex] = minimumBet;
+                if (currentMoney[playerIndex] < 0) { amount[playerIndex] += currentMoney[playerIndex]; currentMoney[playerIndex] = 0; }
             }
         }
 
@@ -133,7 +133,7 @@ public class CardSettings : MonoBehaviour
             {
                 amount[playerIndex] -= amt;
                 currentMoney[playerIndex] += amt;
-                if (amount[playerIndex] < minimumBet) amount[playerIndex] = minimumBet;
+                if (amount[playerIndex] < minimumBet) { currentMoney[playerIndex] -= minimumBet - amount[playerIndex]; amount[playerIndex] = minimumBet; }
             }
         }
     }

@@ -210,7 +210,7 @@ public class TouchGameObjectController : MonoBehaviour
 				dragPos = hit.transform;
 				distance = hit.transform.position.z - Camera.main.transform.position.z;
 				Vector3 v3;
-				if(touchOnly == false)
+				if(touchOnly == false || Input.touchCount == 0)
 				{
 					v3 = new Vector3(Input.mousePosition.x, Input.mousePosition.y, distance);
 				}

@@ -24,4 +24,10 @@ public class BannerAds : MonoBehaviour
         bannerView.HideBannerView();
         print("[ BANNER ADS ] --> Banner hidden.");
     }
+
+    void OnDestroy()
+    {
+        bannerView.DestroyBannerView();
+        print("[ BANNER ADS ] --> Banner destroyed.");
+    }
 }

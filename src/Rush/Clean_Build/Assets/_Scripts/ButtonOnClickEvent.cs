@@ -24,6 +24,7 @@ public class ButtonOnClickEvent : MonoBehaviour
         {
             rounds = int.Parse(model.rounds.text);
             startingMoney = int.Parse(model.startingMoney.text);
+            int.TryParse(model.ante.text, out ante);
             CardSettings.SetNumberofRounds(rounds);
             CardSettings.setPlayerBet(startingMoney, 1);
             CardSettings.setAnte(ante);

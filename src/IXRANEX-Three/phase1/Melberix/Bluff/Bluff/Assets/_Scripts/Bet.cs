@@ -36,7 +36,7 @@ public class Bet : MonoBehaviour
             GUI.skin = this.buttonSkin;
             if (GUI.Button(new Rect(Adjust.setX(25, 32), Adjust.setY(10.5F, 20), Adjust.setWidth(2.5F, 16), Adjust.setHeight(0.7F, 10)), "DONE"))
             {
-                for (int i = 0; i < 3; i ++)
+                for (int i = 0; i < CardSettings.getNumberOfPlayer(); i ++)
                 {
                     CardSettings.deductPlayerBet(i);
                 }
@@ -49,7 +49,7 @@ public class Bet : MonoBehaviour
             {
                 betSFX.pitch = 1.0F;
                 betSFX.Play();
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < CardSettings.getNumberOfPlayer(); i++)
                 {
                     CardSettings.changePlayerBet(i, amount, true);
                 }
@@ -61,7 +61,7 @@ public class Bet : MonoBehaviour
             {
                 betSFX.pitch = 0.85F;
                 betSFX.Play();
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < CardSettings.getNumberOfPlayer(); i++)
                 {
                     CardSettings.changePlayerBet(i, amount, false);
                 }
