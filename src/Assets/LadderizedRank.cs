@@ -4,7 +4,7 @@ using System.Linq;
 
 public partial class Results
 {
-	#region [GH-12] Ladderized Rank.
+	#region Ladderized Rank.
 	private int winner;
 
 	// Ranks the players by points before CONTINUE and by money after it; pays the round's winner once

@@ -137,7 +137,7 @@ public partial class Results : MonoBehaviour
         }
 	}
 
-	#region [GH-12] Ladderized Rank.
+	#region Ladderized Rank.
 	private static string orderByPoints(ScoreModel c)
 	{
 		return c.points;
