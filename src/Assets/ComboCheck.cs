@@ -35,8 +35,8 @@ public class ComboCheck : MonoBehaviour {
 	private List<string> suit;
 	private List<GameObject>[] cardForStraightCheck;
 	private List<GameObject>[] cardForMatchCheck;
-	private List<CardModel>[] cardDatabase1;
-	private List<CardModel>[] cardDatabase2;
+	private List<CardModel>[] cardDataFromStraightFlush;
+	private List<CardModel>[] cardDataFromMatch;
 	private List<int>[] deductionSumFromStraight;
 	private List<int>[] deductionSumFromKind;
 	private int countS;
@@ -78,8 +78,8 @@ public class ComboCheck : MonoBehaviour {
 		group = new int[3];
 		cardPos = new List<CardPlacement>[3];
 		cardRow = new List<Row>[3];
-		cardDatabase1 = new List<CardModel>[3];
-		cardDatabase2 = new List<CardModel>[3];
+		cardDataFromStraightFlush = new List<CardModel>[3];
+		cardDataFromMatch = new List<CardModel>[3];
 		maxY = new float[3];
 		cardOrder = new List<int>();
 		suit = new List<string>();
@@ -102,8 +102,8 @@ public class ComboCheck : MonoBehaviour {
 			cp.x = 0f;
 			cp.y = 0f;
 			cardPos[i].Add(cp);
-			cardDatabase1[i] = new List<CardModel>();
-			cardDatabase2[i] = new List<CardModel>();
+			cardDataFromStraightFlush[i] = new List<CardModel>();
+			cardDataFromMatch[i] = new List<CardModel>();
 			cardRow[i] = new List<Row>();
 		}
 		row = new Row();
@@ -676,7 +676,7 @@ public class ComboCheck : MonoBehaviour {
 		}
 	}
 
-	public void ComputeMatckKindInHand (int playerIndex, GameObject card)
+	public void ComputeMatchKindInHand (int playerIndex, GameObject card)
 	{
 		cardForMatchCheck [playerIndex].Add (card);
 		countK++;
@@ -720,7 +720,7 @@ public class ComboCheck : MonoBehaviour {
 							cm = new CardModel ();
 							cm.number = cardOrder [d];
 							cm.suit = suit [d];
-							cardDatabase2 [playerIndex].Add (cm);
+							cardDataFromMatch [playerIndex].Add (cm);
 							numberMatched++;
 						}
 					}
@@ -738,7 +738,7 @@ public class ComboCheck : MonoBehaviour {
 							cm = new CardModel ();
 							cm.number = cardOrder [d];
 							cm.suit = suit [d];
-							cardDatabase2 [playerIndex].Add (cm);
+							cardDataFromMatch [playerIndex].Add (cm);
 						}
 					}
 					for(int d = 0; d < u; d++) {
@@ -805,14 +805,14 @@ public class ComboCheck : MonoBehaviour {
 				cardOrder.RemoveAt (lastElement);
 				suit.RemoveAt (lastElement);
 				deductionSumFromStraight [playerIndex].RemoveAt (deductionSumFromStraight [playerIndex].Count - 1);
-				if (cardDatabase1 [playerIndex].ToArray ().Length > 0) {
-					if (cardDatabase1 [playerIndex].ToArray ().Length == 1) {
-						cardDatabase1 [playerIndex].RemoveAt (0);
+				if (cardDataFromStraightFlush [playerIndex].ToArray ().Length > 0) {
+					if (cardDataFromStraightFlush [playerIndex].ToArray ().Length == 1) {
+						cardDataFromStraightFlush [playerIndex].RemoveAt (0);
 					} else {
-						cardDatabase1 [playerIndex].RemoveAt (cardDatabase1 [playerIndex].ToArray ().Length - 1);
+						cardDataFromStraightFlush [playerIndex].RemoveAt (cardDataFromStraightFlush [playerIndex].ToArray ().Length - 1);
 					}
 				} else {
-					print ("There is nothing left to deduct list. (cardDatabase1)");
+					print ("There is nothing left to deduct list. (cardDataFromStraightFlush)");
 				}
 				countS--;
 			}
@@ -830,7 +830,7 @@ public class ComboCheck : MonoBehaviour {
 			deductionSumFromStraight [playerIndex].Add (cp [0].getCardNumber ());
 			cm.number = faceCard;
 			cm.suit = cp [0].getSuit ();
-			cardDatabase1 [playerIndex].Add (cm);
+			cardDataFromStraightFlush [playerIndex].Add (cm);
 		}
 	}
 	public List<int> GetTotalValueFromStraightFlush (int playerIndex)
@@ -1091,7 +1091,7 @@ public class ComboCheck : MonoBehaviour {
 			CardModel cm = new CardModel ();
 			cm.number = faceCard;
 			cm.suit = placeholder;
-			cardDatabase1 [playerIndex].Add (cm);
+			cardDataFromStraightFlush [playerIndex].Add (cm);
 		} else {
 			print ("[ COMBO CHECK - Straight Flush ] --> Combo incomplete.");
 			countS = 1;
@@ -1100,10 +1100,10 @@ public class ComboCheck : MonoBehaviour {
 				int s = 2;
 				for(int d = 0; d < s; d++) {
 					deductionSumFromStraight [playerIndex].RemoveAt (deductionSumFromStraight [playerIndex].Count - 1);
-					if (cardDatabase1 [playerIndex].ToArray ().Length == 2) {
-						cardDatabase1 [playerIndex].RemoveAt (1);
+					if (cardDataFromStraightFlush [playerIndex].ToArray ().Length == 2) {
+						cardDataFromStraightFlush [playerIndex].RemoveAt (1);
 					} else {
-						cardDatabase1 [playerIndex].RemoveAt (cardDatabase1 [playerIndex].ToArray ().Length - 1);
+						cardDataFromStraightFlush [playerIndex].RemoveAt (cardDataFromStraightFlush [playerIndex].ToArray ().Length - 1);
 					}
 				}
 			}
@@ -1121,7 +1121,7 @@ public class ComboCheck : MonoBehaviour {
 		// An unfinished batch of one suit was no run
 		for (int i = 0; i < countS && countS < 3; i++) {
 			deductionSumFromStraight [playerIndex].RemoveAt (deductionSumFromStraight [playerIndex].Count - 1);
-			cardDatabase1 [playerIndex].RemoveAt (cardDatabase1 [playerIndex].Count - 1);
+			cardDataFromStraightFlush [playerIndex].RemoveAt (cardDataFromStraightFlush [playerIndex].Count - 1);
 		}
 		countS = 0;
 		countK = 0;
@@ -1162,17 +1162,17 @@ public class ComboCheck : MonoBehaviour {
 				cm = new CardModel ();
 				cm.number = cardOrder [a];
 				cm.suit = suit [a];
-				cardDatabase2 [playerIndex].Add (cm);
+				cardDataFromMatch [playerIndex].Add (cm);
 			}
 		}
 	}
 	public List<CardModel> GetListCardDataFromStraightFlush (int playerIndex)
 	{
-		return cardDatabase1[playerIndex];
+		return cardDataFromStraightFlush[playerIndex];
 	}
 	public List<CardModel> GetListCardDataFromMatch (int playerIndex)
 	{
-		return cardDatabase2[playerIndex];
+		return cardDataFromMatch[playerIndex];
 	}
 	public float GetMeldedCardDistance ()
 	{

@@ -340,7 +340,7 @@ public class CardInHand : MonoBehaviour {
         var ls1 = AlphaNumericSort.GetGameObjectList().OrderBy(c => c.name);
         foreach (var c in ls1)
         {
-            check.ComputeMatckKindInHand(playerIndex, c);
+            check.ComputeMatchKindInHand(playerIndex, c);
             print("For single or double pair: " + c.name);
 
 
