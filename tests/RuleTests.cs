@@ -118,9 +118,9 @@ public class RuleTests
     public void AlphaNumericSortPadsNumbersForStringOrder()
     {
         ScoreModel Score(string points, string money) { ScoreModel s = new ScoreModel(); s.points = points; s.money = money; return s; }
-        AlphaNumericSort.SetStringList(new List<ScoreModel> { Score("10", "95"), Score("9", "120"), Score("0", "1000") });
-        Assert.Equal(new[] { "00000", "00009", "00010" }, AlphaNumericSort.GetStringList().Select(s => s.points).OrderBy(p => p, System.StringComparer.Ordinal));
-        Assert.Equal(new[] { "01000", "00120", "00095" }, AlphaNumericSort.GetStringList().Select(s => s.money).OrderByDescending(m => m, System.StringComparer.Ordinal));
+        AlphaNumericSort.SetScoreList(new List<ScoreModel> { Score("10", "95"), Score("9", "120"), Score("0", "1000") });
+        Assert.Equal(new[] { "00000", "00009", "00010" }, AlphaNumericSort.GetScoreList().Select(s => s.points).OrderBy(p => p, System.StringComparer.Ordinal));
+        Assert.Equal(new[] { "01000", "00120", "00095" }, AlphaNumericSort.GetScoreList().Select(s => s.money).OrderByDescending(m => m, System.StringComparer.Ordinal));
 
         GameObject card = Game.Card("Hearts", 9);
         AlphaNumericSort.SetGameObjectList(new List<GameObject> { card });

@@ -52,12 +52,12 @@ public partial class Results
 			scores.Add(score);
 		}
 
-		AlphaNumericSort.SetStringList(scores);
+		AlphaNumericSort.SetScoreList(scores);
 		IEnumerable<ScoreModel> ranking;
 		if(buttonLabel.Equals("CONTINUE")) {
-			ranking = AlphaNumericSort.GetStringList().OrderBy(orderByPoints);
+			ranking = AlphaNumericSort.GetScoreList().OrderBy(orderByPoints);
 		} else {
-			ranking = AlphaNumericSort.GetStringList().OrderByDescending(orderByMoney);
+			ranking = AlphaNumericSort.GetScoreList().OrderByDescending(orderByMoney);
 		}
 
 		int rank = 1;

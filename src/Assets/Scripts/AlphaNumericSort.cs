@@ -12,8 +12,8 @@ using System.Collections.Generic; // Refers to the .NET framework w/c allows gen
 /// </summary>
 public class AlphaNumericSort : MonoBehaviour
 {
-    private static List<GameObject> data1;
-    private static List<ScoreModel> data2;
+    private static List<GameObject> gameObjectList;
+    private static List<ScoreModel> scoreList;
 
     // Sets the game object list
     public static void SetGameObjectList(List<GameObject> list)
@@ -21,14 +21,14 @@ public class AlphaNumericSort : MonoBehaviour
         // For debugging in Play Mode
         Debug.Log("[ ALPHA NUMERIC SORT ] --> Processing by alpha-numeric order...");
 
-        data1 = list;
+        gameObjectList = list;
 
         // Adding padding value to all game object instances in a given game object list
-        for (int i = 0; i < data1.Count; i++) {
-            Match match = Regex.Match(data1[i].name, @"(\d+)");
+        for (int i = 0; i < gameObjectList.Count; i++) {
+            Match match = Regex.Match(gameObjectList[i].name, @"(\d+)");
             if (!match.Success) continue;
             string padded = match.ToString().PadLeft(5, '0');
-            data1[i].name = data1[i].name.Remove(match.Index, match.Length).Insert(match.Index, padded);
+            gameObjectList[i].name = gameObjectList[i].name.Remove(match.Index, match.Length).Insert(match.Index, padded);
         }
 
         // For debugging in Play Mode
@@ -36,25 +36,25 @@ public class AlphaNumericSort : MonoBehaviour
     }
 
     // Sets the score list
-    public static void SetStringList(List<ScoreModel> list) 
+    public static void SetScoreList(List<ScoreModel> list) 
     {
         // For debugging in Play Mode
         Debug.Log("[ ALPHA NUMERIC SORT ] --> Processing by alpha-numeric order...");
 
-        data2 = list;
+        scoreList = list;
 
         // Adding padding value to the points and money of all score entries
-        for(int i = 0; i < data2.Count; i++) {
-            Match match = Regex.Match(data2[i].points, @"(\d+)");
+        for(int i = 0; i < scoreList.Count; i++) {
+            Match match = Regex.Match(scoreList[i].points, @"(\d+)");
             if (match.Success) {
                 string padded = match.ToString().PadLeft(5, '0');
-                data2[i].points = data2[i].points.Remove(match.Index, match.Length).Insert(match.Index, padded);
+                scoreList[i].points = scoreList[i].points.Remove(match.Index, match.Length).Insert(match.Index, padded);
             }
 
-            Match match2 = Regex.Match(data2[i].money, @"(\d+)");
+            Match match2 = Regex.Match(scoreList[i].money, @"(\d+)");
             if (match2.Success) {
                 string padded2 = match2.ToString().PadLeft(5, '0');
-                data2[i].money = data2[i].money.Remove(match2.Index, match2.Length).Insert(match2.Index, padded2);
+                scoreList[i].money = scoreList[i].money.Remove(match2.Index, match2.Length).Insert(match2.Index, padded2);
             }
         }
 
@@ -63,8 +63,8 @@ public class AlphaNumericSort : MonoBehaviour
     }
 
     // Gets the game object list
-    public static List<GameObject> GetGameObjectList() { return data1; }
+    public static List<GameObject> GetGameObjectList() { return gameObjectList; }
 
     // Gets the score list
-    public static List<ScoreModel> GetStringList() { return data2; }
+    public static List<ScoreModel> GetScoreList() { return scoreList; }
 }
