@@ -34,7 +34,7 @@ public class CardDeck : MonoBehaviour
         {
             cards[i] = cardsToBeCopied[n];
             n++;
-            if (n == 52) n = 0;
+            if (n == maxNumberofCards) n = 0;
         }
         index = 0;
     }

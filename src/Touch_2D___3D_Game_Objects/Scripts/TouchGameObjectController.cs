@@ -135,10 +135,10 @@ public class TouchGameObjectController : MonoBehaviour
 		if(Input.touchCount > 0)
 		{
 			hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position), Vector2.zero);
-			touchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+			touchPosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 		} else {
 			hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero);
-			touchPosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			touchPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		}
 
 		Collider2D[] colliders = Physics2D.OverlapPointAll(touchPosition);
