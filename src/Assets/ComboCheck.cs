@@ -685,7 +685,6 @@ public class ComboCheck : MonoBehaviour {
 		int lastElement = cardOrder.ToArray ().Length - 1;
 		int faceCard = 0;
 		foreach (GameObject g in cardForMatchCheck[playerIndex]) {
-			CardPosition[] cp1 = g.GetComponents<CardPosition> ();
 			if(cp[0].getCardNumber() == 10) {
 				if(cp[0].cardType.Contains("King")){
 					faceCard = 13;

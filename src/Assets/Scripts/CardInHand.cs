@@ -164,7 +164,6 @@ public class CardInHand : MonoBehaviour {
             {
                 print("Gone.");
                 int t = 0;
-                List<int> l = new List<int>();
 
                 foreach (GameObject go in card[Player.GetCurrentPlayer()])
                 {
@@ -284,34 +283,24 @@ public class CardInHand : MonoBehaviour {
     private void ResortAndRegroupCard(int playerIndex)
     {
 
-        List<GameObject> g = null;
-        g = card[playerIndex];
-
         //// ALPHANUMERIC SORT 
-        AlphaNumericSort.SetGameObjectList(g);
+        AlphaNumericSort.SetGameObjectList(card[playerIndex]);
         var ls = AlphaNumericSort.GetGameObjectList().OrderBy(c => c.name);
         foreach (var c in ls)
         {
-            CardPosition[] cp = c.GetComponents<CardPosition>();
-
-            string regexp5 = "([0]+)([1-9]+)";
-            cardText.text += Regex.Replace(c.name, regexp5, "$2") + "\n";
+            cardText.text += Regex.Replace(c.name, "([0]+)([1-9]+)", "$2") + "\n";
 
         }
     }
 
     public void ComputeResult(int playerIndex, ComboCheck check)
     {
-        // copy of list
-        List<GameObject> g = null;
-        g = card[playerIndex];
-
         List<GameObject> g1 = new List<GameObject>();
 
         // check all combo in hand before putting them on the table
 
         //// ALPHANUMERIC SORT 
-        AlphaNumericSort.SetGameObjectList(g);
+        AlphaNumericSort.SetGameObjectList(card[playerIndex]);
         var ls = AlphaNumericSort.GetGameObjectList().OrderBy(c => c.name);
 
 
@@ -392,8 +381,7 @@ public class CardInHand : MonoBehaviour {
     // take the sum and apply formula here before setting it to CardSettings
     public int GetTotalScore (int playerIndex)
     {
-        int sum = 0;
-        sum = totalAddition[playerIndex] - totalDeduction[playerIndex];
+        int sum = totalAddition[playerIndex] - totalDeduction[playerIndex];
 
         CardSettings.SetTotalCardValues(playerIndex, sum);
         

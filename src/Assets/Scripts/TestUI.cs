@@ -18,10 +18,7 @@ public class TestUI : MonoBehaviour
 
 	public void ReplaceText(string args)
 	{
-		string str = output.text.ToString();
-		string replaceText = str + "\n" + args;
-
-		output.text = replaceText;
+		output.text += "\n" + args;
 		input.text = string.Empty;
 		input.ActivateInputField();
 	}
